@@ -1,0 +1,7 @@
+namespace EVVEVAN.FV2016.Data.Results.Models.banner
+{
+    public enum ElectionType
+    {
+        FV2015
+    }
+}
