@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using EVVEVAN.Common.Logging.Domain;
-using EVVEVAN.Common.Logging.Domain.ResponseStatus;
+using static EVVEVAN.Common.Logging.Domain.ResponseStatus;
 
 namespace EVVEVAN.Common.Logging.Client
 {
@@ -31,7 +31,7 @@ namespace EVVEVAN.Common.Logging.Client
             _stopWatch = new Stopwatch();
             _lockObject = new object();
 
-            CurrentLogDestinationType = LogDestinationType.Queue;
+            CurrentLogDestinationType = LogDestinationType.DrSystemLog;
             CurrentLogLevel = LogLevel.Debug;
             _maxLogsEveryMinuts = DefaultMaxLogsEveryMinuts;
             _server = Server;
@@ -42,7 +42,7 @@ namespace EVVEVAN.Common.Logging.Client
             _stopWatch = new Stopwatch();
             _lockObject = new object();
 
-            CurrentLogDestinationType = LogDestinationType.Queue;
+            CurrentLogDestinationType = LogDestinationType.DrSystemLog;
             CurrentLogLevel = loglevel;
             _maxLogsEveryMinuts = DefaultMaxLogsEveryMinuts;
             _server = Server;
@@ -133,7 +133,7 @@ namespace EVVEVAN.Common.Logging.Client
             if ((CurrentLogLevel & logDataContract.LogLevel) == 0 ||
                 (CurrentLogDestinationType & logDataContract.LogDestinationType) == 0)
             {
-                return Status.OK;
+                return Status.Success;
             }
 
             if (_stopWatch.IsRunning == false)
@@ -169,7 +169,7 @@ namespace EVVEVAN.Common.Logging.Client
 
             if (!valid)
             {
-                return Status.OK;
+                return Status.Success;
             }
 
             if (logDataContract == null)
@@ -390,7 +390,7 @@ namespace EVVEVAN.Common.Logging.Client
                 }
 
                 Console.WriteLine(" [{0}] {1} ", logDataContract.LogLevel, temp);
-                return Status.OK;
+                return Status.Success;
             }
             catch (Exception ex)
             {

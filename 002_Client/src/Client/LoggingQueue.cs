@@ -3,7 +3,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using EVVEVAN.Common.Logging.Domain;
-using EVVEVAN.Common.Logging.Domain.ResponseStatus;
+using static EVVEVAN.Common.Logging.Domain.ResponseStatus;
 
 namespace EVVEVAN.Common.Logging.Client
 {
@@ -71,7 +71,7 @@ namespace EVVEVAN.Common.Logging.Client
         public static Status SendLogData(byte[] byteData, string server)
         {
             int length = byteData.Length;
-            var status = Status.OK;
+            var status = Status.Success;
             Socket winsock = null;
             var retries = 6;
             SocketError se = SocketError.TryAgain;
@@ -79,7 +79,7 @@ namespace EVVEVAN.Common.Logging.Client
             {
                 if (length == 0)
                 {
-                    return Status.OK;
+                    return Status.Success;
                 }
 
                 //buffer header
