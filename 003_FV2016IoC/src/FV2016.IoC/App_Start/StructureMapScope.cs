@@ -5,7 +5,7 @@ using System.Net.Http;
 using System.Web;
 using System.Web.Http.Dependencies;
 using StructureMap;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EVVEVAN.FV2016.IoC.DependencyResolution {
   public class StructureMapDependencyScope : ServiceLocatorImplBase, IDependencyScope

@@ -1,0 +1,10 @@
+namespace EVVEVAN.Common.RESTClient
+{
+    public interface IRESTClient
+    {
+    }
+
+    public class RESTClient : IRESTClient
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace EVVEVAN.FV2016.Logging
+{
+    public interface ILogUtility
+    {
+    }
+
+    public class LogUtility : ILogUtility
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace EVVEVAN.Redesign.Configuration.Repository.Contract
+{
+    public interface IConfigurationRepository
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using EVVEVAN.Redesign.Configuration.Repository.Contract;
+
+namespace EVVEVAN.Redesign.Configuration.Repository
+{
+    public class ConfigurationRepository : IConfigurationRepository
+    {
+    }
+}

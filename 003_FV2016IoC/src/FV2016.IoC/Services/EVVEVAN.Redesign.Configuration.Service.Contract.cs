@@ -1,0 +1,10 @@
+namespace EVVEVAN.Redesign.Configuration.Service.Contract
+{
+    public interface IConfigurationService
+    {
+    }
+
+    public interface IMediaConfigurationService
+    {
+    }
+}

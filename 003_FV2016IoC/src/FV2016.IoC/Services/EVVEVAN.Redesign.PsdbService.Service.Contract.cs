@@ -1,0 +1,10 @@
+namespace EVVEVAN.Redesign.PsdbService.Service.Contract
+{
+    public interface IPsdbRepository
+    {
+    }
+
+    public interface IPsdbService
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace EVVEVAN.Sosy.Contract
+{
+    public interface IScribbleService
+    {
+    }
+
+    public interface IScribbleRestRepository
+    {
+    }
+
+    public interface IApiMethodsWrapper
+    {
+    }
+}

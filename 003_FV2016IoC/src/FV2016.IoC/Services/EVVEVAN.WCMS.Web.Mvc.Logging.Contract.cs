@@ -1,0 +1,6 @@
+namespace EVVEVAN.WCMS.Web.Mvc.Logging.Contract
+{
+    public interface IArticleColliderLogService
+    {
+    }
+}
