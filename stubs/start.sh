@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Starts the stand-ins in the background (output in /tmp/backend-stubs/<name>.log), waiting until each listens.
 #   bash stubs/start.sh              all of them
-#   bash stubs/start.sh memcached    only those named: memcached
+#   bash stubs/start.sh memcached    only those named: memcached, sql
 set -eu
 cd "$(dirname "$0")/.."
 logs=/tmp/backend-stubs
 mkdir -p "$logs"
-wanted="${*:-memcached}"
+wanted="${*:-memcached sql}"
 
 start() # name port command...
 {
@@ -23,3 +23,4 @@ start() # name port command...
 
 dotnet build Backend.slnx -v q -nologo > "$logs/build.log" || { cat "$logs/build.log"; exit 1; }
 start memcached 11211 memcached -u root -l 127.0.0.1 -p 11211
+start sql 1433 mono stubs/SqlServer/bin/Debug/net48/SqlServer.exe 007_FVDataPolitik/src/FV.Data.Politik/schema.sql
