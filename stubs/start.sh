@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Starts the stand-ins in the background (output in /tmp/backend-stubs/<name>.log), waiting until each listens.
 #   bash stubs/start.sh              all of them
-#   bash stubs/start.sh memcached    only those named: memcached, http, logging
+#   bash stubs/start.sh memcached    only those named: memcached, sql, http, logging
 set -eu
 cd "$(dirname "$0")/.."
 logs=/tmp/backend-stubs
 mkdir -p "$logs"
-wanted="${*:-memcached http logging}"
+wanted="${*:-memcached sql http logging}"
 
 start() # name port command...
 {
@@ -23,5 +23,6 @@ start() # name port command...
 
 dotnet build Backend.slnx -v q -nologo > "$logs/build.log" || { cat "$logs/build.log"; exit 1; }
 start memcached 11211 memcached -u root -l 127.0.0.1 -p 11211
+start sql 1433 mono stubs/SqlServer/bin/Debug/net48/SqlServer.exe 007_FVDataPolitik/src/FV.Data.Politik/schema.sql
 start http 9200 mono stubs/HttpFeeds/bin/Debug/net48/HttpFeeds.exe stubs/HttpFeeds/data
 start logging 3300 mono stubs/LoggingService/bin/Debug/net48/LoggingService.exe
