@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using EVVEVAN.Common.Logging.Client;
 using EVVEVAN.Common.Logging.Domain;
 using Xunit;
@@ -63,7 +64,7 @@ namespace EVVEVAN.Backend.Tests
             var entry = Assert.Single(Received());
             Assert.Equal(LogLevel.Warning, entry.LogLevel);
             Assert.Equal("valg", entry.Message);
-            Assert.Matches(@"^\d+\.\d+\.\d+\.\d+", entry.ClientIP);
+            Assert.Equal(Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString()), entry.ClientIP.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
             Assert.True(entry.IsQueued);
         }
 
@@ -93,6 +94,34 @@ namespace EVVEVAN.Backend.Tests
             }
 
             Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Received().Select(e => e.Message));
+        }
+
+        [Fact]
+        public void ServerConstructorWithoutALimitKeepsTheDefaultLimit()
+        {
+            var logger = new Logger(LogDestinationType.DrSystemLog, LogLevel.All, "localhost", 0);
+            for (var i = 1; i <= 11; i++)
+            {
+                logger.Debug(Entry(i.ToString()));
+            }
+
+            Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Received().Select(e => e.Message));
+        }
+
+        [Fact]
+        public void ConnectionDroppedWhileSendingIsRetriedWithTheWholeEntry()
+        {
+            var message = new string('v', 32 * 1024 * 1024);
+            var logging = Task.Run(() => new Logger().Debug(Entry(message)));
+
+            using (var dropped = _service.AcceptTcpClient())
+            {
+                new BinaryReader(dropped.GetStream()).ReadBytes(64 * 1024);
+                dropped.Client.LingerState = new LingerOption(true, 0);
+            }
+
+            Assert.Equal(message, Assert.Single(Received()).Message);
+            logging.Wait();
         }
 
         [Fact]

@@ -101,6 +101,7 @@ namespace EVVEVAN.Common.Logging.Client
             CurrentLogDestinationType = currrentLogDestinationType;
             CurrentLogLevel = loglevel;
             _server = string.IsNullOrEmpty(server) ? Server : server;
+            _maxLogsEveryMinuts = DefaultMaxLogsEveryMinuts;
             if (maxLogsEveryMinuts <= 0)
                 return;
 

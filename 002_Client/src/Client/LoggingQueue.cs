@@ -110,7 +110,13 @@ namespace EVVEVAN.Common.Logging.Client
                     try
                     {
                         retries--;
+                        length = byteData.Length;
+                        sentBytes = 0;
 
+                        if (winsock != null)
+                        {
+                            winsock.Close();
+                        }
 
                         //Construct the socket
                         winsock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)
@@ -176,6 +182,11 @@ namespace EVVEVAN.Common.Logging.Client
                 if (winsock != null && winsock.Connected)
                 {
                     winsock.Shutdown(SocketShutdown.Both);
+                }
+
+                if (winsock != null)
+                {
+                    winsock.Close();
                 }
             }
 
