@@ -12,6 +12,8 @@ namespace EVVEVAN.Backend.Tests
     {
         private class TestSource : SourceBase
         {
+            public readonly List<bool> Retrievals = new List<bool>();
+
             public TestSource(bool excludeReplies)
             {
                 ExcludeReplies = excludeReplies;
@@ -19,6 +21,7 @@ namespace EVVEVAN.Backend.Tests
 
             public override List<ArticleListItem> RetrieveFeed(Feed feed, bool forced = false)
             {
+                Retrievals.Add(forced);
                 if (feed.Url == "broken")
                 {
                     throw new InvalidOperationException("feed down");
@@ -70,6 +73,28 @@ namespace EVVEVAN.Backend.Tests
             Assert.Equal(2, items.Count);
             Assert.False(source.Feeds[1].Fetched);
             Assert.Equal("feed down", source.Feeds[1].Error.Message);
+        }
+
+        [Fact]
+        public void ForcedSyncRetrievesFetchedFeedsAgainAsForced()
+        {
+            var source = Source(false, "1");
+
+            source.SyncFeeds();
+            source.SyncFeeds();
+            source.SyncFeeds(true);
+
+            Assert.Equal(new[] { false, true }, source.Retrievals);
+        }
+
+        [Fact]
+        public void AggregatePostsTakesTheNewestPostsOfAllSources()
+        {
+            var aggregator = new SocialMediaAggregator().AddSource(Source(false, "1")).AddSource(Source(false, "3"));
+
+            var posts = aggregator.AggregatePosts(2);
+
+            Assert.Equal(new[] { "@reply 3", "post 3" }, posts.Select(p => p.Content));
         }
 
         [Fact]

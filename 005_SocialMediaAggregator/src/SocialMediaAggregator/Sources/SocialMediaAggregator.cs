@@ -45,6 +45,8 @@ namespace EVVEVAN.SMAggregator.Sources
                 posts.AddRange(source.AggregatePosts());
             }
 
+            posts = posts.OrderByDescending(p => p.Posted).ToList();
+
             return (limit == null) ? posts : posts.Take(limit.Value).ToList();
         }
     }

@@ -28,7 +28,7 @@ namespace EVVEVAN.SMAggregator.Sources {
             {
                 try
                 {
-                    feed.ArticleListItems = RetrieveFeed(feed);
+                    feed.ArticleListItems = RetrieveFeed(feed, forced);
                     feed.Fetched = true;
                 }
                 catch (Exception e)
