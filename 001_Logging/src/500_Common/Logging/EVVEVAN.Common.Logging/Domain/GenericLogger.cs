@@ -189,8 +189,7 @@ namespace EVVEVAN.Common.Logging.Domain
             logDataContract.ClientIP = "";
             foreach (IPAddress ipAddress in ip)
             {
-                byte[] bytes = ipAddress.GetAddressBytes();
-                logDataContract.ClientIP = logDataContract.ClientIP + string.Format("{0}.{1}.{2}.{3}", bytes[0], bytes[1], bytes[2], bytes[3]);
+                logDataContract.ClientIP = logDataContract.ClientIP + ipAddress.ToString();
                 if(ip.Length>1) { logDataContract.ClientIP += ";"; }
             }
             logDataContract.IsQueued = false;
