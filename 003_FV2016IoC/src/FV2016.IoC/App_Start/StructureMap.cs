@@ -56,7 +56,7 @@ namespace EVVEVAN.FV2016.IoC.DependencyResolution {
         string altingetConnectionString = ConfigurationManager.ConnectionStrings["altingetdk_db"].ConnectionString;
         string shareServiceUrl = ConfigurationManager.AppSettings["ShareServiceUrl"];
 
-        x.For<IResultsRepository>().Use<ResultsRepository>().Ctor<string>("resultUrl").Is(resultUrl);
+        x.For<IResultsRepository>().Use<ResultsRepository>().Ctor<string>("resultsUrl").Is(resultUrl);
         x.For<IAltingetRepository>().Use<AltingetRepository>().Ctor<string>("connectionString").Is(altingetConnectionString).Ctor<string>("electionName").Is(electionName);
         x.For<IGeographyRepository>().Use<GeographyRepository>().Ctor<string>("connectionString").Is(politikConnectionString).Ctor<string>("electionName").Is(electionName);
         x.For<IFVConfigurationRepository>().Use<FVConfigurationRepository>().Ctor<string>("connectionString").Is(politikConnectionString);
@@ -84,7 +84,7 @@ namespace EVVEVAN.FV2016.IoC.DependencyResolution {
         x.For<IPartyService>().Use<PartyService>();
         x.For<IConstituencyService>().Use<ConstituencyService>();
         x.For<IArticleService>().Use<MimerArticleService>();
-        x.For<ILivePageService>().Use<LivePageService>().Ctor<string>("live-page-api-url").Is(livepageApiUrl);
+        x.For<ILivePageService>().Use<LivePageService>().Ctor<string>("livePageApiUrl").Is(livepageApiUrl);
         x.For<IEventService>().Use<EventService>();
         x.For<IApiMethodsWrapper>().Use<ApiMethodsWrapper>().Ctor<string>("apiUrl").Is("http://apiv1.scribblelive.com").Ctor<string>("token").Is("YOUR_SCRIBBLELIVE_TOKEN");
         x.For<IRESTClient>().Use<RESTClient>();
