@@ -23,6 +23,6 @@ start() # name port command...
 
 dotnet build Backend.slnx -v q -nologo > "$logs/build.log" || { cat "$logs/build.log"; exit 1; }
 start memcached 11211 memcached -u root -l 127.0.0.1 -p 11211
-start sql 1433 mono stubs/SqlServer/bin/Debug/net48/SqlServer.exe 007_FVDataPolitik/src/FV.Data.Politik/schema.sql
+start sql 1433 mono stubs/SqlServer/bin/Debug/net48/SqlServer.exe src/FV.Data.Politik/schema.sql
 start http 9200 mono stubs/HttpFeeds/bin/Debug/net48/HttpFeeds.exe stubs/HttpFeeds/data
 start logging 3300 mono stubs/LoggingService/bin/Debug/net48/LoggingService.exe

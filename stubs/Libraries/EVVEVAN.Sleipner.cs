@@ -1,4 +1,4 @@
-// Stand-in for EVVEVAN.Sleipner (the maker's own caching proxy, not to be had), written from its callers in 003_FV2016IoC.
+// Stand-in for EVVEVAN.Sleipner (the maker's own caching proxy, not to be had), written from its callers in src/FV2016.IoC.
 // SleipnerProxy<T>.Object is a Castle DynamicProxy of T: within CacheFor seconds a method's result for the same
 // arguments comes from the cache provider; after that the real service is called again, and if that call throws,
 // the stale result is returned, unless BubbleExceptionsWhenStale lets the exception through.
