@@ -184,7 +184,7 @@ namespace EVVEVAN.Common.Logging.Client
             //remove flags that already got logged
             logDataContract.LogDestinationType = logDataContract.LogDestinationType & ~(CurrentLogDestinationType ^ logDataContract.LogDestinationType);
 
-            if (((int)logDataContract.LogDestinationType & (int)LogDestinationType.Console) > 0)
+            if ((logDataContract.LogDestinationType & LogDestinationType.Console) > 0)
             {
                 LoggerConsole(logDataContract);
             }

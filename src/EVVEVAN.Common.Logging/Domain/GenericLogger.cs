@@ -28,7 +28,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Alarm(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Alarm) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Alarm) != 0)
             {
                 LogLevel logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Alarm;
@@ -46,7 +46,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Debug(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Debug) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Debug) != 0)
             {
                 var logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Debug;
@@ -64,7 +64,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Error(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Error) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Error) != 0)
             {
                 var logImportance = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Error;
@@ -82,7 +82,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Fatal(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Fatal) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Fatal) != 0)
             {
                 var logImportance = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Fatal;
@@ -100,7 +100,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Info(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Information) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Information) != 0)
             {
                 var logImportance = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Information;
@@ -117,7 +117,7 @@ namespace EVVEVAN.Common.Logging.Domain
         /// <returns>Response status</returns>
         public ResponseStatus.Status Mail(LogDataContract logDataContract)
         {
-           return ((int)logDataContract.LogDestinationType & (int)LogDestinationType.Mail) != 0 ? FetchIP(logDataContract) : ResponseStatus.Status.Success;
+           return (logDataContract.LogDestinationType & LogDestinationType.Mail) != 0 ? FetchIP(logDataContract) : ResponseStatus.Status.Success;
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace EVVEVAN.Common.Logging.Domain
         /// <returns>Response status</returns>
         public ResponseStatus.Status Operator(LogDataContract logDataContract)
         {
-            return ((int)logDataContract.LogDestinationType & (int)LogDestinationType.Operator) != 0 ? FetchIP(logDataContract) : ResponseStatus.Status.Success;
+            return (logDataContract.LogDestinationType & LogDestinationType.Operator) != 0 ? FetchIP(logDataContract) : ResponseStatus.Status.Success;
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Warn(LogDataContract logDataContract)
         {
             var status = ResponseStatus.Status.Success;
-            if (((int)logDataContract.LogLevel & (int)LogLevel.Warning) != 0)
+            if ((logDataContract.LogLevel & LogLevel.Warning) != 0)
             {
                 var logImportance = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Warning;
@@ -165,7 +165,7 @@ namespace EVVEVAN.Common.Logging.Domain
         public ResponseStatus.Status Trace(LogDataContract logDataContract)
         {
            var status = ResponseStatus.Status.Success;
-           if (((int)logDataContract.LogLevel & (int)LogLevel.Trace) != 0)
+           if ((logDataContract.LogLevel & LogLevel.Trace) != 0)
            {
                LogLevel logImportance = logDataContract.LogLevel;
                logDataContract.LogLevel = LogLevel.Trace;
