@@ -13,7 +13,7 @@ namespace EVVEVAN.Common.Logging.Client
 
         private const byte Eof = 0x1a;
 
-        private static readonly int ServicePort = int.Parse("3300"); // Service Port where service is written
+        private const int ServicePort = 3300; // Service Port where service is written
         #endregion
 
         /// <summary>
@@ -71,7 +71,6 @@ namespace EVVEVAN.Common.Logging.Client
         public static Status SendLogData(byte[] byteData, string server)
         {
             int length = byteData.Length;
-            var status = Status.Success;
             Socket winsock = null;
             var retries = 6;
             SocketError se = SocketError.TryAgain;
@@ -138,7 +137,7 @@ namespace EVVEVAN.Common.Logging.Client
                             if (tmpResult != beginEndBuf.Length &&
                                 !(se == SocketError.InProgress || se == SocketError.Success))
                             {
-                                throw new Exception(string.Format("socket error sending 6 bytes"));
+                                throw new Exception("socket error sending 6 bytes");
                             }
 
                             //Send the real content
@@ -190,7 +189,7 @@ namespace EVVEVAN.Common.Logging.Client
                 }
             }
 
-            return status;
+            return Status.Success;
         }
     }
 }

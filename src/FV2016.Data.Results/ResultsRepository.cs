@@ -60,10 +60,7 @@ namespace EVVEVAN.FV2016.Data.Results
                 using (var sr = new StringReader(json))
                 using (var reader = new JsonTextReader(sr))
                 {
-                    var result =
-                            serializer.Deserialize<Banner>(reader);
-
-                    return result;
+                    return serializer.Deserialize<Banner>(reader);
                 }
                 
             }

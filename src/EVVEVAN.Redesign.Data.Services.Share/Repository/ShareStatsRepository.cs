@@ -21,8 +21,7 @@ namespace EVVEVAN.Redesign.Data.Services.Share.Repository
             if (services == null || services.Length == 0) throw new ArgumentNullException("services", "service cannot be null or empty!");
 
             var uri = BuildRequestString(baseUrl, services, maxHours);
-            var jsonData = ApiRequest.GetData<System.Collections.Generic.List<ShareItem>>(4000, uri);
-            return jsonData;
+            return ApiRequest.GetData<System.Collections.Generic.List<ShareItem>>(4000, uri);
         }
 
         private string BuildRequestString(string baseUrl, string[] services, int maxHours)

@@ -49,7 +49,6 @@ namespace EVVEVAN.SMAggregator.Sources {
             var items = Feeds
                 .Where(f => f.Fetched)
                 .SelectMany(l => l.ArticleListItems)
-                .Select(i => i)
                 .OrderByDescending(i => i.Published);
 
             articles.Items = items;

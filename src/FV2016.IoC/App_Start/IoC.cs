@@ -37,9 +37,7 @@ namespace EVVEVAN.FV2016.IoC.DependencyResolution {
 
       #region Read settings
       int articleBodyCacheTime;
-      string temp = ConfigurationManager.AppSettings["ArticleBodyCacheTime"];
-      articleBodyCacheTime = 0;
-      int.TryParse(temp, out articleBodyCacheTime);
+      int.TryParse(ConfigurationManager.AppSettings["ArticleBodyCacheTime"], out articleBodyCacheTime);
 
       string articleColliderApiUrl = ConfigurationManager.AppSettings["article-collider-api-url"];
       string webCmsHostName = ConfigurationManager.AppSettings["webCmsHostName"];
