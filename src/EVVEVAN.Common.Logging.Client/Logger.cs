@@ -371,7 +371,7 @@ namespace EVVEVAN.Common.Logging.Client
         /// <returns></returns>
         static Status LoggerConsole(LogDataContract logDataContract)
         {
-            string temp = null;
+            string text = null;
 
             try
             {
@@ -382,15 +382,15 @@ namespace EVVEVAN.Common.Logging.Client
 
                 if (logDataContract.LogApplicationException != null)
                 {
-                    temp = logDataContract.Message + " " + MakeExceptionString(logDataContract.LogApplicationException);
+                    text = logDataContract.Message + " " + MakeExceptionString(logDataContract.LogApplicationException);
                 }
 
                 if (string.IsNullOrEmpty(logDataContract.Message) == false)
                 {
-                    temp = string.Format("{0} - Elapsed={1} µs", logDataContract.Message, logDataContract.ElapsedTicks / 10);
+                    text = string.Format("{0} - Elapsed={1} µs", logDataContract.Message, logDataContract.ElapsedTicks / 10);
                 }
 
-                Console.WriteLine(" [{0}] {1} ", logDataContract.LogLevel, temp);
+                Console.WriteLine(" [{0}] {1} ", logDataContract.LogLevel, text);
                 return Status.Success;
             }
             catch (Exception ex)

@@ -66,10 +66,10 @@ namespace EVVEVAN.Common.Logging.Domain
             var status = ResponseStatus.Status.Success;
             if ((logDataContract.LogLevel & LogLevel.Error) != 0)
             {
-                var logImportance = logDataContract.LogLevel;
+                var logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Error;
                 status = FetchIP(logDataContract);
-                logDataContract.LogLevel = logImportance;
+                logDataContract.LogLevel = logLevel;
             }
             return status;
         }
@@ -84,10 +84,10 @@ namespace EVVEVAN.Common.Logging.Domain
             var status = ResponseStatus.Status.Success;
             if ((logDataContract.LogLevel & LogLevel.Fatal) != 0)
             {
-                var logImportance = logDataContract.LogLevel;
+                var logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Fatal;
                 status = FetchIP(logDataContract);
-                logDataContract.LogLevel = logImportance;
+                logDataContract.LogLevel = logLevel;
             }
             return status;
         }
@@ -102,10 +102,10 @@ namespace EVVEVAN.Common.Logging.Domain
             var status = ResponseStatus.Status.Success;
             if ((logDataContract.LogLevel & LogLevel.Information) != 0)
             {
-                var logImportance = logDataContract.LogLevel;
+                var logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Information;
                 status = FetchIP(logDataContract);
-                logDataContract.LogLevel = logImportance;
+                logDataContract.LogLevel = logLevel;
             }
             return status;
         }
@@ -140,10 +140,10 @@ namespace EVVEVAN.Common.Logging.Domain
             var status = ResponseStatus.Status.Success;
             if ((logDataContract.LogLevel & LogLevel.Warning) != 0)
             {
-                var logImportance = logDataContract.LogLevel;
+                var logLevel = logDataContract.LogLevel;
                 logDataContract.LogLevel = LogLevel.Warning;
                 status = FetchIP(logDataContract);
-                logDataContract.LogLevel = logImportance;
+                logDataContract.LogLevel = logLevel;
             }
             return status;
         }
@@ -167,10 +167,10 @@ namespace EVVEVAN.Common.Logging.Domain
            var status = ResponseStatus.Status.Success;
            if ((logDataContract.LogLevel & LogLevel.Trace) != 0)
            {
-               LogLevel logImportance = logDataContract.LogLevel;
+               LogLevel logLevel = logDataContract.LogLevel;
                logDataContract.LogLevel = LogLevel.Trace;
                status = FetchIP(logDataContract);
-               logDataContract.LogLevel = logImportance;
+               logDataContract.LogLevel = logLevel;
            }
            return status;
         }

@@ -61,15 +61,15 @@ namespace EVVEVAN.SMAggregator.Sources {
         {
             if (!_synced) SyncFeeds();
 
-            var sources = new List<Post>();
+            var posts = new List<Post>();
             var items = Feeds
                 .Where(f => f.Fetched)
                 .SelectMany(l => l.Posts)
                 .Where(i => !ExcludeReplies || (ExcludeReplies && !i.Content.StartsWith("@")))
                 .OrderByDescending(i => i.Posted);
 
-            sources.AddRange(items);
-            return sources;
+            posts.AddRange(items);
+            return posts;
         }
     }
 }
