@@ -18,7 +18,7 @@ namespace EVVEVAN.Backend.Tests
     }
 
     /// <summary>
-    /// J4 and J7 against the HTTP stand-in (stubs/HttpFeeds on 127.0.0.1:9200, started by stubs/start.sh).
+    /// Election results and share statistics against the HTTP stand-in (stubs/HttpFeeds on 127.0.0.1:9200, started by stubs/start.sh).
     /// </summary>
     [Collection("ShareStatsRepository")]
     public class ResultsAndShareTests
