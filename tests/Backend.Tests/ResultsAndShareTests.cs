@@ -9,18 +9,8 @@ using Xunit;
 namespace EVVEVAN.Backend.Tests
 {
     /// <summary>
-    /// ShareStatsRepository keeps its service url in a static field: this collection runs alone,
-    /// so no other test's url replaces the stand-in's in between.
-    /// </summary>
-    [CollectionDefinition("ShareStatsRepository", DisableParallelization = true)]
-    public class ShareStatsRepositoryCollection
-    {
-    }
-
-    /// <summary>
     /// Election results and share statistics against the HTTP stand-in (stubs/HttpFeeds on 127.0.0.1:9200, started by stubs/start.sh).
     /// </summary>
-    [Collection("ShareStatsRepository")]
     public class ResultsAndShareTests
     {
         private const string ShareServiceUrl = "http://127.0.0.1:9200/share";
@@ -55,7 +45,10 @@ namespace EVVEVAN.Backend.Tests
         [Fact]
         public void GetShareItemsReturnsItemsUnderBaseUrlWithinMaxHoursWithSharesSummed()
         {
-            var items = new ShareStatsRepository(ShareServiceUrl).GetShareItems("http://127.0.0.1/valg/", new[] { "facebook", "twitter" }, 48);
+            var repository = new ShareStatsRepository(ShareServiceUrl);
+            new ShareStatsRepository("http://127.0.0.1:9200/elsewhere");
+
+            var items = repository.GetShareItems("http://127.0.0.1/valg/", new[] { "facebook", "twitter" }, 48);
 
             Assert.Equal(new[] { "Valget er udskrevet", "Partilederrunden" }, items.Select(i => i.Title));
             Assert.Equal(new[] { 15, 7 }, items.Select(i => i.Shares));

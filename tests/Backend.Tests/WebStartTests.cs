@@ -14,7 +14,6 @@ using Xunit;
 
 namespace EVVEVAN.Backend.Tests
 {
-    [Collection("ShareStatsRepository")]
     public class WebStartTests
     {
         private static void StartAsAspNetDoes()

@@ -7,7 +7,7 @@ namespace EVVEVAN.Redesign.Data.Services.Share.Repository
 {
     public class ShareStatsRepository : IShareStatsRepository
     {
-        private static string _serviceUrl;
+        private readonly string _serviceUrl;
 
         public ShareStatsRepository(string serviceUrl)
         {
