@@ -14,9 +14,10 @@ namespace EVVEVAN.Backend.Tests
         {
             public readonly List<bool> Retrievals = new List<bool>();
 
-            public TestSource(bool excludeReplies)
+            public TestSource(bool excludeReplies, string name = null)
             {
                 ExcludeReplies = excludeReplies;
+                Name = name;
             }
 
             public override List<ArticleListItem> RetrieveFeed(Feed feed, bool forced = false)
@@ -61,6 +62,15 @@ namespace EVVEVAN.Backend.Tests
             Assert.Equal("Valg", list.Headline);
             Assert.Equal(new[] { new DateTime(2015, 6, 3, 12, 0, 0), new DateTime(2015, 6, 3), new DateTime(2015, 6, 1, 12, 0, 0) },
                 list.Items.Select(i => i.Published));
+        }
+
+        [Fact]
+        public void EachSourceHeadsItsListWithItsOwnName()
+        {
+            var twitter = new TestSource(false, "Twitter");
+            var facebook = new TestSource(false, "Facebook");
+
+            Assert.Equal(new[] { "Twitter", "Facebook" }, new[] { twitter.AggregateSources().Headline, facebook.AggregateSources().Headline });
         }
 
         [Fact]

@@ -8,8 +8,8 @@ namespace EVVEVAN.SMAggregator.Sources {
     public abstract class SourceBase : ISource
     {
         protected bool ExcludeReplies;
-        public static string Name;
-        public static string SourceType;
+        public string Name;
+        public string SourceType;
         bool _synced = false;
         public List<Feed> Feeds = new List<Feed>();
 
