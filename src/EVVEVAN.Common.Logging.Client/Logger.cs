@@ -131,15 +131,20 @@ namespace EVVEVAN.Common.Logging.Client
         {
             bool valid = true;
 
+            if (logDataContract == null)
+            {
+                throw new NullReferenceException("LogDataContrat is missing");
+            }
+
             if ((CurrentLogLevel & logDataContract.LogLevel) == 0 ||
                 (CurrentLogDestinationType & logDataContract.LogDestinationType) == 0)
             {
                 return Status.Success;
             }
 
-            if (_stopWatch.IsRunning == false)
+            lock (_lockObject)
             {
-                lock (_lockObject)
+                if (_stopWatch.IsRunning == false)
                 {
                     SequenseNo = 100000;
                     CurrentLogsEveryMinuts = 0;
@@ -171,11 +176,6 @@ namespace EVVEVAN.Common.Logging.Client
             if (!valid)
             {
                 return Status.Success;
-            }
-
-            if (logDataContract == null)
-            {
-                throw new NullReferenceException("LogDataContrat is missing");
             }
 
             //flag that its from queue
@@ -384,8 +384,7 @@ namespace EVVEVAN.Common.Logging.Client
                 {
                     text = logDataContract.Message + " " + MakeExceptionString(logDataContract.LogApplicationException);
                 }
-
-                if (string.IsNullOrEmpty(logDataContract.Message) == false)
+                else if (string.IsNullOrEmpty(logDataContract.Message) == false)
                 {
                     text = string.Format("{0} - Elapsed={1} µs", logDataContract.Message, logDataContract.ElapsedTicks / 10);
                 }

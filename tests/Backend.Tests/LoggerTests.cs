@@ -69,6 +69,27 @@ namespace EVVEVAN.Backend.Tests
         }
 
         [Fact]
+        public void ConsoleEntryWithAMessageShowsItsException()
+        {
+            var entry = Entry("valg", LogDestinationType.DrSystemLog | LogDestinationType.Console);
+            entry.LogApplicationException = new LogApplicationException { Message = "disk full" };
+            var console = new StringWriter();
+            var standardOutput = Console.Out;
+            Console.SetOut(console);
+            try
+            {
+                new Logger(LogDestinationType.DrSystemLog | LogDestinationType.Console, LogLevel.All).Error(entry);
+            }
+            finally
+            {
+                Console.SetOut(standardOutput);
+            }
+
+            Assert.Contains("Message: disk full", console.ToString());
+            Assert.Single(Received());
+        }
+
+        [Fact]
         public void EntriesOutsideTheGatesSendNothing()
         {
             var logger = new Logger(LogDestinationType.DrSystemLog | LogDestinationType.Mail, LogLevel.Warning | LogLevel.Information);

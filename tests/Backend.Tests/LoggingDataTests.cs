@@ -33,6 +33,22 @@ namespace EVVEVAN.Backend.Tests
             Assert.Throws<NullReferenceException>(() => Logger.UpdateLogApplicationException(null, null));
         }
 
+        private class LoggerWithoutEntry : Logger
+        {
+            public void RunWithoutEntry()
+            {
+                Run(null);
+            }
+        }
+
+        [Fact]
+        public void RunWithoutAnEntryThrowsThatItIsMissing()
+        {
+            var ex = Assert.Throws<NullReferenceException>(() => new LoggerWithoutEntry().RunWithoutEntry());
+
+            Assert.Equal("LogDataContrat is missing", ex.Message);
+        }
+
         private static LogDataContract Entry()
         {
             return new LogDataContract
