@@ -64,7 +64,7 @@ namespace EVVEVAN.Backend.Tests
             var entry = Assert.Single(Received());
             Assert.Equal(LogLevel.Warning, entry.LogLevel);
             Assert.Equal("valg", entry.Message);
-            Assert.Equal(Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString()), entry.ClientIP.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Equal(string.Join(";", Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString())), entry.ClientIP);
             Assert.True(entry.IsQueued);
         }
 

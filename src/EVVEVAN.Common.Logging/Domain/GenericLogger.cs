@@ -190,7 +190,7 @@ namespace EVVEVAN.Common.Logging.Domain
             foreach (IPAddress ipAddress in ip)
             {
                 logDataContract.ClientIP = logDataContract.ClientIP + ipAddress.ToString();
-                if(ip.Length>1) { logDataContract.ClientIP += ";"; }
+                if(!ReferenceEquals(ipAddress, ip[ip.Length - 1])) { logDataContract.ClientIP += ";"; }
             }
             logDataContract.IsQueued = false;
             return Run(logDataContract);

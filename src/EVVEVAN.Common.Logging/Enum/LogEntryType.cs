@@ -26,6 +26,6 @@ namespace EVVEVAN.Common.Logging.Domain
         /// End of a section
         /// </summary>
         [EnumMember]
-        SectionEnd = 3
+        SectionEnd = 4
     }
 }
